@@ -47,6 +47,7 @@ public class GameController : MonoBehaviour
     public void ClassicEndlessGameplayStart()
     {
         basketBall.SetActive(true);
+        UIManager._instance.currentGameplayType = "ClassicEndless";
         basketBall.transform.localPosition = new Vector3(0, -2.5f, 0);
         ScoreManager._instance.didBreakTheHighScoreThisTime = false;
         // TotalGames is incremented before play, so on the very first game it is already 1; the
@@ -81,6 +82,7 @@ public class GameController : MonoBehaviour
     public void TimeTrialGameplayStart()
     {
         basketBall.SetActive(true);
+        UIManager._instance.currentGameplayType = "TimeTrial";
         basketBall.transform.localPosition = new Vector3(0, -2.5f, 0);
         ScoreManager._instance.didBreakTheHighScoreThisTime = false;
         PlayerPrefs.SetInt("TotalGames", PlayerPrefs.GetInt("TotalGames") + 1);

@@ -11,11 +11,13 @@ public class GameOverHelperScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets both game over buttons from flags already on gameOverMenu, so UIManager must exist
+    /// Sets both game over buttons from the saved coins and baskets, so UIManager must exist
     /// before this Start.
     /// </summary>
     void Start()
     {
+        UIManager._instance.gameOverMenu.canUnlockANewBall = PlayerPrefs.GetInt("TotalCoins") >= 200;
+        UIManager._instance.gameOverMenu.isFreeGiftAvailable = PlayerPrefs.GetInt("TotalBaskets") >= PlayerPrefs.GetInt("NextMilestoneForBaskets");
         if (UIManager._instance.gameOverMenu.canUnlockANewBall)
         {
             UIManager._instance.gameOverMenu.unlockANewBallBtn.enabled = true;
@@ -26,7 +28,7 @@ public class GameOverHelperScript : MonoBehaviour
         {
             UIManager._instance.gameOverMenu.unlockANewBallBtn.enabled = false;
             UIManager._instance.gameOverMenu.unlockANewBallBtn.GetComponent<Image>().sprite = UIManager._instance.gameOverMenu.isNewBallNotAvailableSprite;
-            UIManager._instance.gameOverMenu.coinsRemainingToUnlockNextBallText.text = "129\n获得";
+            UIManager._instance.gameOverMenu.coinsRemainingToUnlockNextBallText.text = (200 - PlayerPrefs.GetInt("TotalCoins")) + "\n获得";
         }
 
         //Check the conditions for the free panel, similar to unlock new ball btn
@@ -40,7 +42,7 @@ public class GameOverHelperScript : MonoBehaviour
         {
             UIManager._instance.gameOverMenu.freeGiftBtn.enabled = false;
             UIManager._instance.gameOverMenu.freeGiftBtn.GetComponent<Image>().sprite = UIManager._instance.gameOverMenu.isFreeGiftNotAvailableSprite;
-            UIManager._instance.gameOverMenu.freeGiftTimerText.text = "122 投篮\n获得";
+            UIManager._instance.gameOverMenu.freeGiftTimerText.text = (PlayerPrefs.GetInt("NextMilestoneForBaskets") - PlayerPrefs.GetInt("TotalBaskets")) + " 投篮\n获得";
         }
     }
 
