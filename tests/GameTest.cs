@@ -86,8 +86,8 @@ public abstract class GameTest
     }
 
     /// <summary>The ball drops through the basket in play at the given speed, then leaves its zone and the
-    /// next basket slides in.</summary>
-    protected static void Score(float speed = -3f, System.Action touches = null)
+    /// next basket slides in during the seconds after.</summary>
+    protected static void Score(float speed = -3f, System.Action touches = null, float after = 0.6f)
     {
         string basket = InPlay().name;
         Host.Trigger(true, Ball, Get(basket + "/Nearby"));
@@ -96,7 +96,7 @@ public abstract class GameTest
         Host.Trigger(true, Ball, Get(basket + "/ScoreIn"));
         Host.Trigger(false, Ball, Get(basket + "/ScoreOut"));
         Host.Trigger(false, Ball, Get(basket + "/Nearby"));
-        Wait(0.6f);
+        Wait(after);
     }
 
     protected static void Touch(string part)

@@ -63,7 +63,11 @@ public class JobTests : GameTest
         Click("ClassicEndlessButton");
         Wait(0.3f);
         GameObject basket = InPlay();
-        Score();
+        Score(-3f, null, 0.02f);
+        Assert.Contains("IsExcited=True", Host.Show(Get("Background0/Crowd/Fan0")));
+        Assert.NotEqual(0f, Get("MainCamera").transform.localPosition.x);
+        Wait(0.6f);
+        Assert.Equal(0f, Get("MainCamera").transform.localPosition.x);
         Assert.Equal("1", Text("Score"));
         Assert.Equal(1, PlayerPrefs.GetInt("BestScoreClassicEndless"));
         Assert.Equal(1, PlayerPrefs.GetInt("TotalBaskets"));
@@ -76,7 +80,7 @@ public class JobTests : GameTest
         Assert.Contains("sound Crowd", printed);
         Assert.Equal("+1", Get("ScoreText(Clone)").GetComponent<TextMesh>().text);
         Assert.Contains("IsExcited=False", Host.Show(Get("Background0/Crowd/Fan0")));
-        Wait(0.5f);
+        Wait(0.4f);
         Assert.Equal("", Text("Reason"));
         Assert.Null(Get("ScoreText(Clone)"));
     }
