@@ -81,7 +81,9 @@ public static class Program
                 }
                 break;
             case "load":
+                // The loaded scene plays its first frame (Start), as before the player sees it.
                 Application.LoadLevelAsync(int.Parse(words[1]));
+                Host.Step(0.02f);
                 break;
             case "show":
                 System.Console.WriteLine(Host.Show(Find(words[1])));

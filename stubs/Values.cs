@@ -123,11 +123,6 @@ namespace UnityEngine
     {
         public static float deltaTime, timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-
-        public static float time
-        {
-            get { return (float)Host.now; }
-        }
     }
 
     public static class Input
