@@ -99,6 +99,16 @@ public abstract class GameTest
         Wait(after);
     }
 
+    /// <summary>A finger holds, moves the scroll content to x and lets go; the snap has time to end.</summary>
+    protected static void Drag(string content, float x)
+    {
+        Host.Mouse(true);
+        Get(content).transform.localPosition = new Vector3(x, 0f, 0f);
+        Wait(0.1f);
+        Host.Mouse(false);
+        Wait(0.3f);
+    }
+
     protected static void Touch(string part)
     {
         Host.Collide(true, Ball, Get(InPlay().name + "/" + part));

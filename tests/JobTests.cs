@@ -164,11 +164,7 @@ public class JobTests : GameTest
         Reload(("TotalCoins", 450));
         Click("BallShopButton");
         Wait(0.1f);
-        Host.Mouse(true);
-        Get("BallsContent").transform.localPosition = new Vector3(-650f, 0f, 0f);
-        Wait(0.1f);
-        Host.Mouse(false);
-        Wait(0.3f);
+        Drag("BallsContent", -650f);
         Assert.Equal(-700f, Get("BallsContent").transform.localPosition.x);
         Assert.Equal("UnlockBallButton", Get("SelectBallButton").GetComponent<Image>().sprite.name);
         Click("SelectBallButton");
@@ -193,11 +189,7 @@ public class JobTests : GameTest
         Assert.True(Get("Court1/Lock").activeSelf);
         Click("CourtShopButton");
         Wait(0.1f);
-        Host.Mouse(true);
-        Get("CourtsContent").transform.localPosition = new Vector3(-500f, 0f, 0f);
-        Wait(0.1f);
-        Host.Mouse(false);
-        Wait(0.3f);
+        Drag("CourtsContent", -500f);
         Assert.Equal(-462f, Get("CourtsContent").transform.localPosition.x);
     }
 
@@ -225,6 +217,11 @@ public class JobTests : GameTest
         Assert.False(Get("GiftButton").GetComponent<Button>().enabled);
         Assert.Equal("GiftWaiting", Get("GiftButton").GetComponent<Image>().sprite.name);
         Assert.Equal("1 投篮\n获得", Text("GiftText"));
+        Reload(("TotalCoins", 150), ("TotalBaskets", 120));
+        Assert.False(Get("UnlockBallButton").GetComponent<Button>().enabled);
+        Assert.Equal("NewBallWaiting", Get("UnlockBallButton").GetComponent<Image>().sprite.name);
+        Assert.Equal("50\n获得", Text("UnlockBallText"));
+        Assert.Equal("380 投篮\n获得", Text("GiftText"));
     }
 
     [Fact]

@@ -106,16 +106,6 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void GameOverTextsCountWhatIsStillMissing()
-    {
-        Reload(("TotalCoins", 150), ("TotalBaskets", 120));
-        Assert.False(Get("UnlockBallButton").GetComponent<Button>().enabled);
-        Assert.Equal("NewBallWaiting", Get("UnlockBallButton").GetComponent<Image>().sprite.name);
-        Assert.Equal("50\n获得", Text("UnlockBallText"));
-        Assert.Equal("380 投篮\n获得", Text("GiftText"));
-    }
-
-    [Fact]
     public void TheGameOverScreenOpensOnlyOnceAGame()
     {
         Reload(("TotalCoins", 200));
