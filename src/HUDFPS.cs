@@ -27,6 +27,7 @@ public class HUDFPS : MonoBehaviour
 		// Infinite loop executed every "frequency" secondes.
 		while ( true )
 		{
+			yield return new WaitForSeconds( frequency );
 			// Update the FPS
 			float fps = accum / frames;
 			// The clamp keeps the format between "f0" and "f10"; nbDecimal 1 shows e.g. "59.8".
@@ -37,7 +38,6 @@ public class HUDFPS : MonoBehaviour
 			// Cleared after each reading, so every interval averages only its own frames.
 			accum = 0.0F;
 			frames = 0;
-			yield return new WaitForSeconds( frequency );
 		}
 	}
 

@@ -229,7 +229,7 @@ public class PlayerBallProperties : MonoBehaviour
 						// After a ring touch, a slow exit (above -6) that is not a buzzer beater
 						// resets the multiplier to 0. Any other exit marks a fast shot.
 						if (didTouchedRing) {
-								if (GetComponent<Rigidbody> ().velocity.y > -6 && !isBuzzerBeater) {
+								if (GetComponent<Rigidbody> ().velocity.y > -6 && !GameController._instance.isGameOver) {
 										isFastShot = false;
 										ScoreManager._instance.multiplier = 0;
 								} else {

@@ -132,8 +132,9 @@ public class RuleTests : GameTest
         Score();
         Wait(3f);
         Assert.True(GameController._instance.isGameOver);
-        Score();
+        Score(-3f, () => Touch("RingParent/Ring"));
         Assert.False(GameController._instance.isGameOver);
+        Assert.Equal(2, ScoreManager._instance.multiplier);
         Assert.InRange(Get("TimerSlider").GetComponent<Slider>().value, 2f, 2.5f);
         Host.Collide(true, Ball, Get("Ground"));
         Wait(1.1f);
