@@ -34,19 +34,10 @@ public static class Program
         switch (words[0])
         {
             case "wait":
-                float deltaTime = words.Length > 2 ? Number(words[2]) : 0.02f;
-                for (int frame = (int)System.Math.Round(Number(words[1]) / deltaTime); frame > 0; frame--)
-                {
-                    Host.Step(deltaTime);
-                }
+                Host.Run(Number(words[1]), words.Length > 2 ? Number(words[2]) : 0.02f);
                 break;
             case "click":
-                Button button = Find(words[1]).GetComponent<Button>() ?? throw new System.ArgumentException(words[1] + " has no Button");
-                if (button.enabled && button.gameObject.activeInHierarchy)
-                {
-                    button.onClick.Invoke();
-                }
-                else
+                if (!Host.Press(Find(words[1]).GetComponent<Button>() ?? throw new System.ArgumentException(words[1] + " has no Button")))
                 {
                     System.Console.WriteLine(words[1] + " can't be pressed: it is disabled or hidden");
                 }

@@ -53,19 +53,12 @@ public abstract class GameTest
 
     protected static void Wait(float seconds, float deltaTime = 0.02f)
     {
-        for (int frame = (int)System.Math.Round(seconds / deltaTime); frame > 0; frame--)
-        {
-            Host.Step(deltaTime);
-        }
+        Host.Run(seconds, deltaTime);
     }
 
     protected static void Click(string path)
     {
-        Button button = Get(path).GetComponent<Button>();
-        if (button.enabled && button.gameObject.activeInHierarchy)
-        {
-            button.onClick.Invoke();
-        }
+        Host.Press(Get(path).GetComponent<Button>());
     }
 
     protected static string Text(string path)
