@@ -19,7 +19,7 @@ public class CameraAspect : MonoBehaviour
         // Example: 640 wide target on a 1080x1920 screen gives height 1138, so orthographicSize is
         // 1138 / 31.19 / 2, about 18.2.
         int height = Mathf.RoundToInt((float)targetWidth / Screen.width * Screen.height);
-        GetComponent<Camera>().orthographicSize = ((float)height / pixelsToUnits) / 2f;
+        GetComponent<Camera>().orthographicSize = (height / pixelsToUnits) / 2f;
     }
 
     public void CompletionOfShakePosition()

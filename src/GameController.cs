@@ -61,10 +61,8 @@ public class GameController : MonoBehaviour
             Destroy(_instance.highScoreBreakParticleParent.transform.GetChild(i).gameObject);
         }
 
-        int randVal = Random.Range(0, 2);
-
         // Random.Range(0, 2) yields 0 or 1, giving an even chance of either direction.
-        isBallGoingLeft = randVal > 0 ? true : false;
+        isBallGoingLeft = Random.Range(0, 2) > 0;
 
 
         // The basket brought in is on the side opposite to isBallGoingLeft, matching the
@@ -96,9 +94,7 @@ public class GameController : MonoBehaviour
             Destroy(_instance.highScoreBreakParticleParent.transform.GetChild(i).gameObject);
         }
 
-        int randVal = Random.Range(0, 2);
-
-        isBallGoingLeft = randVal > 0 ? true : false;
+        isBallGoingLeft = Random.Range(0, 2) > 0;
 
 
         if (isBallGoingLeft)
@@ -251,11 +247,11 @@ public class GameController : MonoBehaviour
 
     void InstantiateParticleOnClick()
     {
-        GameObject _before5XMultiplierParticle1 = Instantiate(before5XMultiplierParticle);
-        _before5XMultiplierParticle1.transform.parent = PlayerBallProperties._instance.particleEffectBefore5XMultiplierWithBall.transform;
-        _before5XMultiplierParticle1.transform.localScale = new Vector3(1, 1, 1);
+        GameObject spawnedParticle = Instantiate(before5XMultiplierParticle);
+        spawnedParticle.transform.parent = PlayerBallProperties._instance.particleEffectBefore5XMultiplierWithBall.transform;
+        spawnedParticle.transform.localScale = new Vector3(1, 1, 1);
         // Placed one unit along local z from the ball's particle holder, at unit scale.
-        _before5XMultiplierParticle1.transform.localPosition = new Vector3(0, 0, 1);
+        spawnedParticle.transform.localPosition = new Vector3(0, 0, 1);
     }
 
     public void InstantiateParticleOnHighScoreBreak()
@@ -267,8 +263,8 @@ public class GameController : MonoBehaviour
         {
             checkForInstantiateParticleOnlyOnceInGameolay = true;//To instantiate the high score break particle only once in a game
             Debug.Log("Instantiating high score break particle");
-            GameObject _highScoreBreakParticle1 = Instantiate(highScoreBreakParticle);
-            _highScoreBreakParticle1.transform.parent = highScoreBreakParticleParent.transform;
+            GameObject spawnedParticle = Instantiate(highScoreBreakParticle);
+            spawnedParticle.transform.parent = highScoreBreakParticleParent.transform;
         }
         
     }

@@ -17,13 +17,13 @@ public class GameObjectsSideMovementScript : MonoBehaviour
     {
         // Example: size 5 becomes 500 to 800, so the zoom out always adds 3 units of orthographic
         // size over half a second.
-        iTween.ValueTo(gameObject, iTween.Hash("from", Camera.main.GetComponent<Camera>().orthographicSize * 100, "to", (Camera.main.GetComponent<Camera>().orthographicSize * 100) + 300, "time", 0.5f,
+        iTween.ValueTo(gameObject, iTween.Hash("from", Camera.main.orthographicSize * 100, "to", (Camera.main.orthographicSize * 100) + 300, "time", 0.5f,
             "onupdatetarget", gameObject, "onupdate", "UpdateCameraZoom", "easetype", easeType));
     }
 
     void UpdateCameraZoom(float newValue)
     {
-        Camera.main.GetComponent<Camera>().orthographicSize = newValue / 100;
+        Camera.main.orthographicSize = newValue / 100;
     }
 
     public void NextPlacementOfCameraForFirstTime()
