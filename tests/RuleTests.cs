@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules that the jobs rest on: scoring, shot reasons, fire, prices, thresholds, game over.</summary>
+/// <summary>The rules that the game rests on: scoring, shot reasons, fire, prices, thresholds, game over.</summary>
 public class RuleTests : GameTest
 {
     [Fact]
